@@ -15,7 +15,8 @@ namespace webserver {
 					if (path.EndsWith("/")) path += "index.html";
 					string head = "HTTP/1.0 200 OK";
 					byte[] body;
-					if (File.Exists("." + path)) body = File.ReadAllBytes("." + path);
+					string file = Path.GetFullPath("." + path);
+					if (file.StartsWith(Path.GetFullPath("./")) && File.Exists(file)) body = File.ReadAllBytes(file);
 					else {
 						head = "HTTP/1.0 404 Not Found";
 						body = Encoding.ASCII.GetBytes("404 Not Found");
